@@ -1,0 +1,31 @@
+using System;
+using Syncfusion.XForms.Core;
+
+namespace Syncfusion.XForms.Cards
+{
+    /// <summary>
+    /// An event argument class that holds the information about card being dismissed in <see cref="SfCardView"/>.
+    /// </summary>
+    /// <remarks>
+    /// <para>
+    /// <b>Namespace : </b> Syncfusion.XForms.Cards
+    /// </para>
+    /// <para>
+    /// <b>Assembly : </b> Syncfusion.Cards.XForms
+    /// </para>
+    /// <para>
+    /// <b>Platform : </b> Xamarin.Forms
+    /// </para>
+    /// </remarks>
+    public class DismissedEventArgs : EventArgs
+    {
+        #region Properties
+        #region DismissDirection
+        /// <summary>
+        /// Gets the direction of card being dismissed.
+        /// </summary>
+        public DismissDirection DismissDirection { get; internal set; }
+        #endregion
+        #endregion
+    }
+}

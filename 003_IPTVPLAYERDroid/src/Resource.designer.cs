@@ -1,0 +1,16 @@
+#pragma warning disable 1591
+
+namespace IPTV_PLAYER.Droid {
+	
+	
+	/// <summary>
+	///  所有的资源
+	///  </summary>
+	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.0.93")]
+	public partial class Resource {
+		
+		static Resource() {
+			global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+		}
+	}
+}
