@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using IPTV_PLAYER.ViewModels;
-using Xamarin.CommunityToolkit.Views;
 
 namespace IPTV_PLAYER.Views
 {
