@@ -18,6 +18,9 @@ namespace IPTV_PLAYER
             // Runs before AppShell is built so the merged dark theme resources resolve for its
             // pages.
             InitializeComponent();
+            // The saved theme replaces the dark one merged by the XAML.
+            ViewModels.SettingViewModel.ApplyTheme(Preferences.Get("darkmode", true));
+            new Xamarin.CommunityToolkit.Initializer.XCTInitCaller().CallInit();
 
             SyncfusionLicenseProvider.RegisterLicense("YOUR_SYNCFUSION_LICENSE_KEY");
             // Ad options are all set before ads are shown and the shell is created.

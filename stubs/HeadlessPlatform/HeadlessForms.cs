@@ -72,6 +72,18 @@ namespace HeadlessPlatform
             protected override void DisableTimer() => timer?.Dispose();
         }
 
+        /// <summary>The application's file store (UriImageSource keeps its cache there), a folder of the local application data.</summary>
+        sealed class Store : IIsolatedStorageFile
+        {
+            static string At(string path) => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "HeadlessForms", path);
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(At(path)));
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(At(path)));
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(At(path)));
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(At(path))));
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(At(path), mode, access, share));
+        }
+
         sealed class Services : IPlatformServices
         {
             static readonly HttpClient http = new HttpClient();
@@ -103,7 +115,7 @@ namespace HeadlessPlatform
             }
             public Color GetNamedColor(string name) => Color.Default;
             public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => http.GetStreamAsync(uri);
-            public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+            public IIsolatedStorageFile GetUserStoreForApplication() => new Store();
             public void OpenUriAction(Uri uri) { }
             public void StartTimer(TimeSpan interval, Func<bool> callback)
             {

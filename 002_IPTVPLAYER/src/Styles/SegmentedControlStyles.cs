@@ -6,7 +6,6 @@ using Syncfusion.XForms.Buttons;
 
 namespace IPTV_PLAYER.Styles
 {
-	[XamlFilePath ("Styles\\SegmentedControlStyles.xaml")]
 	[global::Xamarin.Forms.Internals.PreserveAttribute (AllMembers = true)]
 	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class SegmentedControlStyles: global::Xamarin.Forms.ResourceDictionary {

@@ -55,9 +55,9 @@ namespace IPTV_PLAYER.ViewModels
 
         private async void LoadStreamsPage(Categories categorie)
         {
-            // Category_name goes into the query unescaped, so names containing & or = would split
-            // the parameters.
-            await Shell.Current.GoToAsync($"{nameof(MovieStreamsPage)}?id={id}&idcat={categorie.Category_id}&cat={categorie.Category_name}");
+            // Category_name is escaped, so names containing & or = stay one parameter; Shell
+            // unescapes it.
+            await Shell.Current.GoToAsync($"{nameof(MovieStreamsPage)}?id={id}&idcat={categorie.Category_id}&cat={Uri.EscapeDataString(categorie.Category_name)}");
         }
     }
 }

@@ -1,5 +1,6 @@
 using IPTV_PLAYER.Models;
 using IPTV_PLAYER.ViewModels;
+using System;
 using System.Security.Cryptography;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -15,6 +16,26 @@ namespace IPTV_PLAYER.Views
         public PlayerInfosPage()
         {
             InitializeComponent();
+            backButton.Clicked += (sender, e) => ViewModel.Back();
+        }
+
+        PlayerInfosViewModel ViewModel => (PlayerInfosViewModel)BindingContext;
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            ViewModel.OnAppearing();
+        }
+
+        void OnSignOutBtnClicked(object sender, EventArgs e) => ViewModel.SignOut();
+
+        void OnSignRefreshBtnClicked(object sender, EventArgs e) => ViewModel.LoadInfos();
+
+        async void OnSubscribeButtonClicked(object sender, EventArgs e)
+        {
+            await ViewModel.Upgrade();
+            // The ad view of this page hides at once; pages built later read Ads.IsVisible.
+            myAds.IsVisible = Ads.IsVisible;
         }
     }
 }

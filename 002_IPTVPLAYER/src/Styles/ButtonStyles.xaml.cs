@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace IPTV_PLAYER.Styles
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ButtonStyles : ResourceDictionary
+    {
+        public ButtonStyles()
+        {
+            InitializeComponent();
+        }
+    }
+}

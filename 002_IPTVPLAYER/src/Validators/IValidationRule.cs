@@ -1,0 +1,9 @@
+namespace IPTV_PLAYER.Validators
+{
+    public interface IValidationRule<T>
+    {
+        string ValidationMessage { get; set; }
+
+        bool Check(T value);
+    }
+}

@@ -1,0 +1,24 @@
+using IPTV_PLAYER.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace IPTV_PLAYER.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class BookMarksPage : ContentPage
+    {
+        /// <summary>
+        /// The BindingContext comes from TabbedPlayListPage's XAML, not this constructor.
+        /// </summary>
+        public BookMarksPage()
+        {
+            InitializeComponent();
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            ((BookmarksViewModel)BindingContext).OnAppearing();
+        }
+    }
+}
