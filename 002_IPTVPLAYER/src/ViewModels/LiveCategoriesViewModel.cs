@@ -3,6 +3,7 @@ using IPTV_PLAYER.Views;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Threading.Tasks;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xtream.Client;
@@ -11,7 +12,7 @@ namespace IPTV_PLAYER.ViewModels
 {
     public class LiveCategoriesViewModel : BaseViewModel
     {
-        readonly M3uDataService PlayerInfosDataService;
+        protected readonly M3uDataService PlayerInfosDataService;
         ObservableCollection<Categories> categories;
         public Command LoadStreamsPageCommand { get; }
 
@@ -27,6 +28,10 @@ namespace IPTV_PLAYER.ViewModels
             PlayerInfosDataService = new M3uDataService();
             LoadStreamsPageCommand = new Command<Categories>(LoadStreamsPage);
         }
+        protected virtual string Kind => "Live";
+        protected virtual string StreamsPage => nameof(LiveStreamsPage);
+        protected virtual Task<List<Categories>> GetCategoriesAsync() => PlayerInfosDataService.GetLiveCategoriesItemsAsync(ID);
+
         public void OnAppearing()
         {
             // Loads once, like VodCategoriesViewModel.
@@ -38,9 +43,9 @@ namespace IPTV_PLAYER.ViewModels
             try
             {
                 MainState = LayoutState.Loading;
-                List<Categories> items = await PlayerInfosDataService.GetLiveCategoriesItemsAsync(ID);
+                List<Categories> items = await GetCategoriesAsync();
                 Categories = new ObservableCollection<Categories>(items);
-                Title = $"Live Categories: {Categories.Count} items";
+                Title = $"{Kind} Categories: {Categories.Count} items";
             }
             catch (Exception)
             {
@@ -53,7 +58,7 @@ namespace IPTV_PLAYER.ViewModels
         private async void LoadStreamsPage(Categories categorie)
         {
             // Escaped so a name holding & or = stays one parameter; Shell unescapes it.
-            await Shell.Current.GoToAsync($"{nameof(LiveStreamsPage)}?id={ID}&idcat={categorie.Category_id}&cat={Uri.EscapeDataString(categorie.Category_name)}");
+            await Shell.Current.GoToAsync($"{StreamsPage}?id={ID}&idcat={categorie.Category_id}&cat={Uri.EscapeDataString(categorie.Category_name)}");
         }
     }
 }

@@ -1,59 +1,17 @@
-using IPTV_PLAYER.Services;
 using IPTV_PLAYER.Views;
-using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using Xamarin.CommunityToolkit.UI.Views;
-using Xamarin.Forms;
+using System.Threading.Tasks;
 using Xtream.Client;
 
 namespace IPTV_PLAYER.ViewModels
 {
-    public class SerieCategoriesViewModel : BaseViewModel
+    /// <summary>
+    /// The series categories: the live categories' page logic with the series calls.
+    /// </summary>
+    public class SerieCategoriesViewModel : LiveCategoriesViewModel
     {
-        readonly M3uDataService PlayerInfosDataService;
-        ObservableCollection<Categories> categories;
-        public Command LoadStreamsPageCommand { get; }
-
-        public ObservableCollection<Categories> Categories
-        {
-            get => categories;
-            set => SetProperty(ref categories, value);
-        }
-        public int ID { get; set; }
-
-        public SerieCategoriesViewModel()
-        {
-            PlayerInfosDataService = new M3uDataService();
-            LoadStreamsPageCommand = new Command<Categories>(LoadStreamsPage);
-        }
-        public void OnAppearing()
-        {
-            // Loads once, like VodCategoriesViewModel.
-            if (Categories == default)
-                LoadStreamInfos();
-        }
-        public async void LoadStreamInfos()
-        {
-            try
-            {
-                MainState = LayoutState.Loading;
-                List<Categories> items = await PlayerInfosDataService.GetSerieCategoriesItemsAsync(ID);
-                Categories = new ObservableCollection<Categories>(items);
-                Title = $"Series Categories: {Categories.Count} items";
-            }
-            catch (Exception)
-            {
-                MainState = LayoutState.Error;
-                return;
-            }
-            MainState = LayoutState.Success;
-        }
-
-        private async void LoadStreamsPage(Categories categorie)
-        {
-            // Escaped so a name holding & or = stays one parameter; Shell unescapes it.
-            await Shell.Current.GoToAsync($"{nameof(SerieStreamsPage)}?id={ID}&idcat={categorie.Category_id}&cat={Uri.EscapeDataString(categorie.Category_name)}");
-        }
+        protected override string Kind => "Series";
+        protected override string StreamsPage => nameof(SerieStreamsPage);
+        protected override Task<List<Categories>> GetCategoriesAsync() => PlayerInfosDataService.GetSerieCategoriesItemsAsync(ID);
     }
 }
