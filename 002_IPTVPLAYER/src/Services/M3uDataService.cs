@@ -13,7 +13,10 @@ namespace IPTV_PLAYER.Services
     {
         static readonly XtreamClient client = new XtreamClient();
 
-        static ConnectionInfo Connection(int id)
+        /// <summary>
+        /// The server and credentials of the playlist, which also build its stream addresses.
+        /// </summary>
+        public static ConnectionInfo Connection(int id)
         {
             // A context per call: the view models may run several calls at once.
             using (DataBaseContext db = new DataBaseContext())

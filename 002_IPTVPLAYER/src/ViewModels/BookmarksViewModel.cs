@@ -8,7 +8,6 @@ using System.Linq;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xtream.Client;
-using Xtream.Client.XtreamConnectionInfo;
 
 namespace IPTV_PLAYER.ViewModels
 {
@@ -60,10 +59,8 @@ namespace IPTV_PLAYER.ViewModels
                 await Shell.Current.GoToAsync($"{nameof(SerieEpisodesPage)}?id={ID}&serie_id={bk.Stream_id}");
                 return;
             }
-            PlayList play_list = await db.PlayLists.FindAsync(ID);
-            ConnectionInfo connectionInfo = new XtBasicConnectionFactory(play_list.Server, play_list.Username, play_list.Password).Create();
             Channels channel = new Channels { Stream_id = bk.Stream_id, Stream_type = bk.Stream_type, Name = bk.Name, Container_extension = bk.Container_extension };
-            await Shell.Current.Navigation.PushAsync(new MediPlayerPage(MyHelpers.GenerateUrlFrom(channel, connectionInfo)));
+            await Shell.Current.Navigation.PushAsync(new MediPlayerPage(MyHelpers.GenerateUrlFrom(channel, M3uDataService.Connection(ID))));
         }
 
         private async void RemoveBookmark(Bookmark bk)

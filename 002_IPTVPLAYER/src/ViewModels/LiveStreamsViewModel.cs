@@ -10,7 +10,6 @@ using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xtream.Client;
-using Xtream.Client.XtreamConnectionInfo;
 
 namespace IPTV_PLAYER.ViewModels
 {
@@ -83,9 +82,7 @@ namespace IPTV_PLAYER.ViewModels
         private async void LoadMedia(Channels channel)
         {
             // The stream URL is built from the playlist's server and credentials.
-            PlayList play_list = await db.PlayLists.FindAsync(ID);
-            ConnectionInfo connectionInfo = new XtBasicConnectionFactory(play_list.Server, play_list.Username, play_list.Password).Create();
-            await Shell.Current.Navigation.PushAsync(new MediPlayerPage(MyHelpers.GenerateUrlFrom(channel, connectionInfo)));
+            await Shell.Current.Navigation.PushAsync(new MediPlayerPage(MyHelpers.GenerateUrlFrom(channel, M3uDataService.Connection(ID))));
         }
 
         public void OnAppearing()
