@@ -164,6 +164,12 @@ namespace IPTV_PLAYER.Tests
             TabbedPlayListPage tabs = await Ui.OpenPlayList(fixture, "demo");
             BookmarksViewModel bookmarks = await Ui.Loaded<BookmarksViewModel>(Ui.Show<BookMarksPage>(tabs));
             Assert.Empty(bookmarks.Bookmarks);
+            // A live channel that shares the series' id keeps its own bookmark.
+            using (DataBaseContext db = new DataBaseContext())
+            {
+                db.Bookmarks.Add(new Bookmark { PlayListID = bookmarks.ID, Stream_id = 301, Stream_type = "live", Name = "World News 24" });
+                db.SaveChanges();
+            }
 
             MovieStreamsViewModel movies = await OpenAction(tabs);
             movies.SetBookmarkCommand.Execute(movies.Channels.Single(c => c.Stream_id == 202));
@@ -176,7 +182,7 @@ namespace IPTV_PLAYER.Tests
 
             // Reloaded as the tab appears again.
             await Ui.Loaded<BookmarksViewModel>(Ui.Show<BookMarksPage>(tabs));
-            Assert.Equal(new[] { "movie 202 Iron Harbour", "series 301 Harbour Lights" }, bookmarks.Bookmarks.Select(b => $"{b.Stream_type} {b.Stream_id} {b.Name}").OrderBy(s => s));
+            Assert.Equal(new[] { "live 301 World News 24", "movie 202 Iron Harbour", "series 301 Harbour Lights" }, bookmarks.Bookmarks.Select(b => $"{b.Stream_type} {b.Stream_id} {b.Name}").OrderBy(s => s));
             bookmarks.OpenBookmarkCommand.Execute(bookmarks.Bookmarks.Single(b => b.Stream_type == "movie"));
             await Ui.Plays("/movie/demo/demo/202.mkv");
             bookmarks.OpenBookmarkCommand.Execute(bookmarks.Bookmarks.Single(b => b.Stream_type == "series"));
@@ -185,8 +191,8 @@ namespace IPTV_PLAYER.Tests
             await Shell.Current.Navigation.PopAsync();
 
             bookmarks.RemoveBookmarkCommand.Execute(bookmarks.Bookmarks.Single(b => b.Stream_type == "movie"));
-            await Until(() => bookmarks.Title == "Bookmarks: 1 items" && bookmarks.MainState == LayoutState.Success);
-            Assert.Equal(301, bookmarks.Bookmarks.Single().Stream_id);
+            await Until(() => bookmarks.Title == "Bookmarks: 2 items" && bookmarks.MainState == LayoutState.Success);
+            Assert.Equal(new[] { "live", "series" }, bookmarks.Bookmarks.Select(b => b.Stream_type).OrderBy(t => t));
         }
     }
 }

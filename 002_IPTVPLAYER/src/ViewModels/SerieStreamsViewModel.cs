@@ -57,9 +57,10 @@ namespace IPTV_PLAYER.ViewModels
             try
             {
                 PlayList play_list = db.PlayLists.Find(ID);
-                // A bookmark is matched on playlist and series id together, so the same series can
-                // be bookmarked separately per playlist.
-                Bookmark bk = db.Bookmarks.FirstOrDefault(o => (o.PlayListID == ID && o.Stream_id == channel.Series_id));
+                // A bookmark is matched on playlist, series id and the "series" type together, so the
+                // same series can be bookmarked separately per playlist, apart from a live channel or
+                // movie of the same id.
+                Bookmark bk = db.Bookmarks.FirstOrDefault(o => (o.PlayListID == ID && o.Stream_id == channel.Series_id && o.Stream_type == "series"));
                 // The command toggles: missing adds a bookmark, present removes it.
                 if (bk is null)
                 {
