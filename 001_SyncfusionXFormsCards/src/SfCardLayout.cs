@@ -610,7 +610,6 @@ namespace Syncfusion.XForms.Cards
         /// <param name="child">Specifies the removed child.</param>
         protected override void OnChildRemoved(Element child)
         {
-            UpdateVisibleCardIndex(child);
             base.OnChildRemoved(child);
         }
 
