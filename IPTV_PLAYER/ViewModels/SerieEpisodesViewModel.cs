@@ -58,8 +58,7 @@ namespace IPTV_PLAYER.ViewModels
             // credentials.
             PlayList play_list = await db.PlayLists.FindAsync(ID);
             ConnectionInfo connectionInfo = new XtBasicConnectionFactory(play_list.Server, play_list.Username, play_list.Password).Create();
-            string ctext = MyHelpers.GenerateUrlFrom(episode, connectionInfo);
-            await Shell.Current.Navigation.PushAsync(new MediPlayerPage(ctext));
+            await Shell.Current.Navigation.PushAsync(new MediPlayerPage(MyHelpers.GenerateUrlFrom(episode, connectionInfo)));
         }
 
         public void OnAppearing()
@@ -79,11 +78,11 @@ namespace IPTV_PLAYER.ViewModels
             try
             {
                 MainState = LayoutState.Loading;
-                RootSerie liveInfo = await PlayerInfosDataService.GetEpisodesBySerieAsync(ID, Serie_ID);
-                Info = liveInfo.info;
+                RootSerie serie = await PlayerInfosDataService.GetEpisodesBySerieAsync(ID, Serie_ID);
+                Info = serie.info;
 
-                // Any null link in liveInfo.episodes.episodes throws and lands in the Error state.
-                Episodes = new ObservableCollection<Episode>(liveInfo.episodes.episodes);
+                // Any null link in serie.episodes.episodes throws and lands in the Error state.
+                Episodes = new ObservableCollection<Episode>(serie.episodes.episodes);
                 Title = $"{Info.name}: {Episodes?.Count} episodes";
             }
             catch (Exception)

@@ -56,7 +56,6 @@ namespace IPTV_PLAYER.ViewModels
         {
             try
             {
-                PlayList play_list = db.PlayLists.Find(ID);
                 // A bookmark is matched on playlist, series id and the "series" type together, so the
                 // same series can be bookmarked separately per playlist, apart from a live channel or
                 // movie of the same id.
