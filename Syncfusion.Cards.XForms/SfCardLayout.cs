@@ -531,7 +531,7 @@ namespace Syncfusion.XForms.Cards
                 var cardIndex = VisibleCardIndex + 1;
 
                 AutomationProperties.SetIsInAccessibleTree(cardView, true);
-                AutomationProperties.SetName(this,$"{cardView.AutomationId} SfCardLayoutItem {cardIndex.ToString()} of {childCount.ToString()}");
+                AutomationProperties.SetName(this,$"{cardView.AutomationId} SfCardLayoutItem {cardIndex} of {childCount}");
 
                 // Raised after the index, the card update and the accessibility name, so handlers
                 // see the new VisibleCardIndex.
@@ -922,12 +922,8 @@ namespace Syncfusion.XForms.Cards
         /// <summary>
         /// Method to get the visible card count that lies behind the visible card.
         /// </summary>
-        /// <param name="childCount">Specifies the number of children in the layout.</param>
-        private int GetStackedVisibleCardsCount(int childCount = -1)
+        private int GetStackedVisibleCardsCount()
         {
-            childCount = childCount == -1 ? Children.Count : childCount;
-            int startIndex = VisibleCardIndex - VisibleCardsCount - 1;
-            startIndex = startIndex < 0 ? 0 : startIndex;
             // Cards from the bottom up to the front, capped at VisibleCardsCount. Example: front
             // index 1 gives 2.
             if (VisibleCardIndex + 1 < VisibleCardsCount)
@@ -967,11 +963,11 @@ namespace Syncfusion.XForms.Cards
                 AnimationArgs[] cardViewArgs = new AnimationArgs[canUpdateAllCards ? childCount : VisibleCardsCount + 3];
                 // The window covers two swiped cards above the front and one hidden card below the
                 // stack, so cards moving in or out of view are updated too.
-                var visibleCardIndexCount = VisibleCardIndex + 2;
+                var lastCardIndexToUpdate = VisibleCardIndex + 2;
                 for (int index = 0; index < childCount; index++)
                 {
                     var cardView = Children[index] as SfCardView;
-                    if (index <= visibleCardIndexCount && index >= firstVisibleCardIndex - 1)
+                    if (index <= lastCardIndexToUpdate && index >= firstVisibleCardIndex - 1)
                     {
                         if (cardView.IsAddedInLayout)
                         {
@@ -1195,8 +1191,8 @@ namespace Syncfusion.XForms.Cards
         /// <summary>
         /// Method to update the visible card index when the child is removed.
         /// </summary>
-        /// <param name="e">Specifies the removed child.</param>
-        private void UpdateVisibleCardIndex(object e)
+        /// <param name="child">Specifies the removed child.</param>
+        private void UpdateVisibleCardIndex(object child)
         {
             //When the visible card index need to be kept at Last index when a card removed. 
             if (isLayoutCompleted)
@@ -1212,7 +1208,7 @@ namespace Syncfusion.XForms.Cards
                 }
                 //When a card removed and it is need to compare the last visible index with the child index.
                 //In this case, visible card index is only required to decrease the value by one.
-                else if ((e as SfCardView).CurrentScale < 1)
+                else if ((child as SfCardView).CurrentScale < 1)
                 {
                     // Reached when the removed card sat below the front card. In UpdateCards only
                     // stacked and hidden cards below the front get a scale under 1; the front and
